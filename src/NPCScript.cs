@@ -50,7 +50,7 @@ public class NPCScript : MonoBehaviour {
 			// if it has two or more nodes, and it gets a new material.
 			if(currentTargetIndex >= NpcPath.Length)
 			{
-				GameObject spawnPoint=SpawnPoints[Random.Range(0, SpawnPoints.Length -1)];
+				GameObject spawnPoint=SpawnPoints[Random.Range(0, SpawnPoints.Length)];
 				NPC_Path spawnPath = spawnPoint.GetComponent(typeof(NPC_Path)) as NPC_Path;
 				if (spawnPath)
 					if (spawnPath.PathNodes.Length>1)

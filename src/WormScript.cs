@@ -22,7 +22,7 @@ public class WormScript : MonoBehaviour {
 		
 	public virtual void GoHide()
 	{		
-		this.hidingSpot = wormPoints[Random.Range(0, wormPoints.Length-1)].transform;
+		this.hidingSpot = wormPoints[Random.Range(0, wormPoints.Length)].transform;
 		
 		this.transform.position = this.hidingSpot.position;
 	}
