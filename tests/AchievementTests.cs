@@ -3,9 +3,13 @@ using UnityEngine;
 using Xunit;
 
 public class AchievementTests : SceneTest {
-	readonly AchievementProgressStorageUserPrefs storage = (AchievementProgressStorageUserPrefs)new GameObject("Achievements").AddComponent(typeof(AchievementProgressStorageUserPrefs));
+	readonly AchievementProgressStorageUserPrefs storage;
 	readonly Achievement unlocked = new Achievement { achievementID = "Unlocked", goal = 1, progress = 1 };
 	readonly Achievement counted = new Achievement { achievementID = "Counted", goal = 5, progress = 3 };
+
+	public AchievementTests() {
+		storage = (AchievementProgressStorageUserPrefs)new GameObject("Achievements").AddComponent(typeof(AchievementProgressStorageUserPrefs));
+	}
 
 	Achievement[] Restore() {
 		Achievement[] loaded = { new Achievement { achievementID = "Unlocked", goal = 1, progress = 7 }, new Achievement { achievementID = "Counted", goal = 5 } };
