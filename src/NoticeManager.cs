@@ -124,6 +124,7 @@ public class NoticeManager : MonoBehaviour {
 
 	public virtual 
 	void OnEnable (){
+		if (noticeQueues[0] == null) return; // a duplicate that Awake destroyed has no queues and must not listen
 		UPMessenger.AddListener("display_notice",this,"UPPostNotice");
 		UPMessenger.AddListener("expire_notice",this,"UPExpireNotice");
 		UPMessenger.AddListener("blank_notice",this,"UPObtainBlankNotice");

@@ -2,6 +2,8 @@
 // host loop call. No renderer or sound is rebuilt: GUI.Box, GUIStyle.Draw, Gizmos' draws and
 // AudioSource.PlayOneShot each write one line to the console. The host (example/ or a test) runs the
 // frames and sets Time.deltaTime, Screen and Event.current. A transform keeps its own world position.
+// Destroy acts at once, not at the frame's end; as in the engine, a component that Awake destroys still
+// gets OnEnable.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -141,7 +143,7 @@ namespace UnityEngine {
 
 		internal void Wake() {
 			Send("Awake");
-			if (this) Send("OnEnable");
+			Send("OnEnable");
 		}
 
 		internal virtual Component Copy() {

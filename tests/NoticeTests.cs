@@ -5,10 +5,12 @@ using Object = UnityEngine.Object;
 
 public class NoticeTests : SceneTest {
 	NoticeItem announced;
+	int announcements;
 
 #pragma warning disable xUnit1013 // a listener that UPMessenger calls by name
 	public void Announced(System.Object notice) {
 		announced = notice as NoticeItem;
+		announcements++;
 	}
 #pragma warning restore xUnit1013
 
@@ -155,5 +157,12 @@ public class NoticeTests : SceneTest {
 		Assert.False(second);
 		Assert.Same(made, NoticeManager.GetInstance());
 		Assert.Single(Object.FindObjectsOfType(typeof(NoticeManager)));
+
+		// The destroyed second one does not listen: one blank notice is announced, and posting works.
+		UPMessenger.AddListener("upmhelper_postednotice", this, "Announced");
+		UPMessenger.Broadcast("blank_notice");
+		UPMessenger.Broadcast("display_notice", new Hashtable { { "Title", "Hello" } });
+		UPMessenger.RemoveListener("upmhelper_postednotice", this, "Announced");
+		Assert.Equal(2, announcements);
 	}
 }
