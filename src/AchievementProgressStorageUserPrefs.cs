@@ -17,18 +17,17 @@ public class AchievementProgressStorageUserPrefs : AchievementProgressStorage
 	/// </summary>
 	public virtual string AchievementKey(Achievement theAchievement)
 	{
-		return string.Format("Achievement.{0}", new object[] { theAchievement.GetAchievementID() });
+		return string.Format("Achievement.{0}", theAchievement.GetAchievementID());
 	}
 
 	public virtual string AchievementProgressKey(Achievement theAchievement)
 	{
-		return string.Format("Achievement.{0}.Progress", new object[] { theAchievement.GetAchievementID() });
+		return string.Format("Achievement.{0}.Progress", theAchievement.GetAchievementID());
 	}
 
 	public virtual void ConfigureLoadedAchievements(ArrayList configureAchievements)
 	{
-		// The checked increment throws on overflow rather than wrapping.
-		for (int i = 0; i < configureAchievements.Count; i = checked(i + 1))
+		for (int i = 0; i < configureAchievements.Count; i++)
 		{
 			object element = configureAchievements[i];
 			if (!(element is Achievement)) element = RuntimeServices.Coerce(element, typeof(Achievement));
