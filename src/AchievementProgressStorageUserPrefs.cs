@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using Boo.Lang;
 
 [Serializable]
 public class AchievementProgressStorageUserPrefs : AchievementProgressStorage
@@ -29,9 +27,7 @@ public class AchievementProgressStorageUserPrefs : AchievementProgressStorage
 	{
 		for (int i = 0; i < configureAchievements.Count; i++)
 		{
-			object element = configureAchievements[i];
-			if (!(element is Achievement)) element = RuntimeServices.Coerce(element, typeof(Achievement));
-			Achievement currAchievement = (Achievement) element;
+			Achievement currAchievement = (Achievement) configureAchievements[i];
 			string currKey = AchievementKey(currAchievement);
 			// A missing key reads as 0, so an achievement never saved loads as not earned.
 			currAchievement.SetEarned(PlayerPrefs.GetInt(currKey, 0) > 0);
