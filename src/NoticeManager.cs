@@ -101,9 +101,9 @@ public class NoticeManager : MonoBehaviour {
 			
 			if (defaultSkin == null) {
 				
-				GUISkin[] a = (FindObjectsOfType(typeof(GUISkin)) as GUISkin[]);
-				if (a.Length > 0) {
-					defaultSkin = a[0];
+				GUISkin[] skins = FindObjectsOfType(typeof(GUISkin)) as GUISkin[];
+				if (skins.Length > 0) {
+					defaultSkin = skins[0];
 					Debug.Log("NoticeManager chose the first available skin as its default");
 				}
 				else {
